@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Input;
+using GalsaNor.Services;
+using static GalsaNor.Services.BLL;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace App15
+{
+    // Learn more about making custom code visible in the Xamarin.Forms previewer
+    // by visiting https://aka.ms/xamarinforms-previewer
+    [DesignTimeVisible(false)]
+    public partial class MainPage : ContentPage
+    {
+        List<HomePageViewModel> Model;
+
+        public MainPage()
+        {
+            InitializeComponent();
+            // Model is both the page's BindingContext and the list refresh edits, so the grid's
+            // ItemsSource="{Binding .}" always reads this same list until OnAppearing replaces it.
+            BindingContext = Model = new List<HomePageViewModel>();
+            RefreshCommand = new Command(ExecuteRefreshCommand);
+        }
+
+        protected async override void OnAppearing()
+        {
+            base.OnAppearing();
+            // Runs on every appearance, not only the first, so returning to the page reloads the
+            // products and swaps in a new list.
+            var list = await BLL.GetListProductHomePageSelect(1);
+            BindingContext = Model = list;
+        }
+
+        public ICommand RefreshCommand { get; }
+        private bool isRefreshing;
+        public bool IsRefreshing
+        {
+            get
+            {
+                return isRefreshing;
+            }
+            set
+            {
+                isRefreshing = value;
+                OnPropertyChanged(nameof(IsRefreshing));
+            }
+        }
+
+        private async void ExecuteRefreshCommand()
+        {
+            Model.Clear();
+            var list =await BLL.GetListProductHomePageSelect(1);
+            Model.AddRange(list);
+            // Set false only after the reload, so the refresh indicator stays shown while the
+            // products load.
+            IsRefreshing = false;
+        }
+    }
+}
