@@ -1,4 +1,3 @@
-using App15.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
