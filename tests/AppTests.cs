@@ -1,6 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
 using App15;
 using Xam.Plugin.TabView;
 using Xamarin.Forms;
@@ -9,13 +14,33 @@ using static GalsaNor.Services.BLL;
 
 public class AppTests
 {
+    // Sets up the platform stand-in and starts the store's stand-in server in this process on a free port.
     static AppTests()
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         Forms.Init();
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var url = "http://127.0.0.1:" + port;
+        listener.Stop();
+        Environment.SetEnvironmentVariable("STORE_API_URL", url + "/Api/");
+        new Thread(() => Assembly.Load("StoreApi").EntryPoint.Invoke(null, new object[] { new[] { "--urls", url } })) { IsBackground = true }.Start();
+        SpinWait.SpinUntil(() => { try { new TcpClient("127.0.0.1", port).Dispose(); return true; } catch (SocketException) { return false; } }, 30000);
     }
 
     static IEnumerable<Element> Views(Element element) => element.LogicalChildren.SelectMany(Views).Prepend(element);
+
+    // Creates the app's MainPage and shows it as a phone does when the app starts, then waits for its grid's list.
+    static (MainPage page, CollectionView grid) Appear()
+    {
+        var page = (MainPage)new App().MainPage;
+        var grid = Views(page).OfType<CollectionView>().Single();
+        var empty = grid.ItemsSource;
+        page.SendAppearing();
+        Assert.True(SpinWait.SpinUntil(() => grid.ItemsSource != empty, 10000));
+        return (page, grid);
+    }
 
     static View Card(CollectionView grid, HomePageViewModel product)
     {
@@ -33,5 +58,12 @@ public class AppTests
         var grid = Views(tab.Content).OfType<CollectionView>().Single();
         var card = Card(grid, new HomePageViewModel { NameEn = "Desk Lamp", TotalPrice = 1250000 });
         Assert.Equal(new[] { "Desk Lamp", "🛒 1,250,000" }, Views(card).OfType<Label>().Select(label => label.Text));
+    }
+
+    [Fact]
+    public void AppearingFillsGridWithFeaturedProductsFromStore()
+    {
+        var (_, grid) = Appear();
+        Assert.Equal(new[] { 101m, 102m, 103m }, ((IEnumerable<HomePageViewModel>)grid.ItemsSource).Select(product => product.IdProduct));
     }
 }

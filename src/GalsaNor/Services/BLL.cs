@@ -13,7 +13,7 @@ namespace GalsaNor.Services
 {
     public class BLL
     {
-        private static string Url = "https://www.store-api.example/Api/";
+        private static string Url = Environment.GetEnvironmentVariable("STORE_API_URL") ?? "https://www.store-api.example/Api/";
         public static async Task<List<HomePageViewModel>> GetListProductHomePageSelect(int IdType = 0)
         {
             // IdCustomer is always the all-zero Guid here, so every request is sent without a real
