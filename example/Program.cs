@@ -18,11 +18,30 @@ grid.PropertyChanged += (sender, e) =>
     if (e.PropertyName == nameof(grid.ItemsSource))
         Show();
 };
+// A pull on the grid sets its RefreshView's IsRefreshing, as the platform does; the products loaded
+// again are shown when it goes back to false.
+var refreshView = Views(page).OfType<RefreshView>().Single();
+refreshView.PropertyChanged += (sender, e) =>
+{
+    if (e.PropertyName == nameof(refreshView.IsRefreshing))
+        if (refreshView.IsRefreshing)
+            Console.WriteLine("(refreshing)");
+        else
+            Show();
+};
 page.SendAppearing();
 shown.Wait();
 string line;
 while ((line = Console.ReadLine()) != null && line != "quit")
 {
+    var words = line.Split(' ', 3);
+    switch (words[0])
+    {
+        case "refresh":
+            refreshView.IsRefreshing = true;
+            shown.Wait();
+            break;
+    }
 }
 
 // Prints the tab header, then a card for each product of the grid's list, made from its ItemTemplate.

@@ -66,4 +66,18 @@ public class AppTests
         var (_, grid) = Appear();
         Assert.Equal(new[] { 101m, 102m, 103m }, ((IEnumerable<HomePageViewModel>)grid.ItemsSource).Select(product => product.IdProduct));
     }
+
+    [Fact]
+    public void RefreshingThroughRefreshViewReloadsProducts()
+    {
+        var (page, grid) = Appear();
+        var products = (List<HomePageViewModel>)grid.ItemsSource;
+        var loaded = products.ToList();
+        var refreshView = Views(page).OfType<RefreshView>().Single();
+        refreshView.IsRefreshing = true;
+        Assert.True(SpinWait.SpinUntil(() => !refreshView.IsRefreshing, 10000));
+        Assert.False(page.IsRefreshing);
+        Assert.Equal(loaded.Select(product => product.IdProduct), products.Select(product => product.IdProduct));
+        Assert.Empty(products.Intersect(loaded));
+    }
 }

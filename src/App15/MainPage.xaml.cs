@@ -18,11 +18,12 @@ namespace App15
 
         public MainPage()
         {
+            // Set before InitializeComponent, so that the XAML's binding to it reads the command.
+            RefreshCommand = new Command(ExecuteRefreshCommand);
             InitializeComponent();
             // Model is both the page's BindingContext and the list refresh edits, so the grid's
             // ItemsSource="{Binding .}" always reads this same list until OnAppearing replaces it.
             BindingContext = Model = new List<HomePageViewModel>();
-            RefreshCommand = new Command(ExecuteRefreshCommand);
         }
 
         protected async override void OnAppearing()
