@@ -35,8 +35,18 @@ string line;
 while ((line = Console.ReadLine()) != null && line != "quit")
 {
     var words = line.Split(' ', 3);
+    var index = words.Length > 1 ? int.Parse(words[1]) - 1 : 0;
     switch (words[0])
     {
+        case "add":
+        case "remove":
+            Views(cards[index]).OfType<Button>().ElementAt(words[0] == "add" ? 0 : 1).SendClicked();
+            Print(index);
+            break;
+        case "type":
+            Views(cards[index]).OfType<Entry>().Single().Text = words[2];
+            Print(index);
+            break;
         case "refresh":
             refreshView.IsRefreshing = true;
             shown.Wait();
@@ -57,9 +67,11 @@ void Show()
     if (cards.Count == 0)
         Console.WriteLine(((Label)grid.EmptyView).Text);
     for (int i = 0; i < cards.Count; i++)
-        Console.WriteLine($"{i + 1}. " + string.Join(" | ", Texts(cards[i])));
+        Print(i);
     shown.Release();
 }
+
+void Print(int index) => Console.WriteLine($"{index + 1}. " + string.Join(" | ", Texts(cards[index])));
 
 // The texts that an element's views show, in order, leaving out the grid.
 static IEnumerable<string> Texts(Element element) => element switch

@@ -80,4 +80,22 @@ public class AppTests
         Assert.Equal(loaded.Select(product => product.IdProduct), products.Select(product => product.IdProduct));
         Assert.Empty(products.Intersect(loaded));
     }
+
+    [Fact]
+    public void CardButtonsAndEntryChangeQuantityInBag()
+    {
+        var (_, grid) = Appear();
+        var products = (List<HomePageViewModel>)grid.ItemsSource;
+        var cards = products.Select(product => Card(grid, product)).ToList();
+        var buttons = Views(cards[0]).OfType<Button>().ToList();
+        buttons[0].SendClicked();
+        buttons[0].SendClicked();
+        buttons[1].SendClicked();
+        Assert.Equal(new[] { 1, 0, 0 }, products.Select(product => product.TedadBag));
+        Assert.Equal("1", Views(cards[0]).OfType<Entry>().Single().Text);
+        Views(cards[1]).OfType<Button>().Last().SendClicked();
+        Assert.Equal(0, products[1].TedadBag);
+        Views(cards[1]).OfType<Entry>().Single().Text = "5";
+        Assert.Equal(5, products[1].TedadBag);
+    }
 }

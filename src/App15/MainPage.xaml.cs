@@ -18,8 +18,10 @@ namespace App15
 
         public MainPage()
         {
-            // Set before InitializeComponent, so that the XAML's binding to it reads the command.
+            // Set before InitializeComponent, so that the XAML's bindings to them read the commands.
             RefreshCommand = new Command(ExecuteRefreshCommand);
+            AddCommand = new Command<decimal>(ExecuteAddCommand);
+            RemoveCommand = new Command<decimal>(ExecuteRemoveCommand);
             InitializeComponent();
             // Model is both the page's BindingContext and the list refresh edits, so the grid's
             // ItemsSource="{Binding .}" always reads this same list until OnAppearing replaces it.
@@ -36,6 +38,8 @@ namespace App15
         }
 
         public ICommand RefreshCommand { get; }
+        public ICommand AddCommand { get; }
+        public ICommand RemoveCommand { get; }
         private bool isRefreshing;
         public bool IsRefreshing
         {
@@ -58,6 +62,18 @@ namespace App15
             // Set false only after the reload, so the refresh indicator stays shown while the
             // products load.
             IsRefreshing = false;
+        }
+
+        private void ExecuteAddCommand(decimal IdProduct)
+        {
+            Model.Find(m => m.IdProduct == IdProduct).TedadBag++;
+        }
+
+        private void ExecuteRemoveCommand(decimal IdProduct)
+        {
+            var product = Model.Find(m => m.IdProduct == IdProduct);
+            if (product.TedadBag > 0)
+                product.TedadBag--;
         }
     }
 }
