@@ -6,7 +6,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using App15;
+using GalsaNor.Services;
 using Xam.Plugin.TabView;
 using Xamarin.Forms;
 using Xunit;
@@ -97,5 +99,21 @@ public class AppTests
         Assert.Equal(0, products[1].TedadBag);
         Views(cards[1]).OfType<Entry>().Single().Text = "5";
         Assert.Equal(5, products[1].TedadBag);
+    }
+
+    [Fact]
+    public async Task StoreThatDoesNotAnswerGivesEmptyList()
+    {
+        var url = typeof(BLL).GetField("Url", BindingFlags.NonPublic | BindingFlags.Static);
+        var storeUrl = url.GetValue(null);
+        url.SetValue(null, "http://127.0.0.1:1/Api/");
+        try
+        {
+            Assert.Empty(await GetListProductHomePageSelect(1));
+        }
+        finally
+        {
+            url.SetValue(null, storeUrl);
+        }
     }
 }
