@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.Linq;
 using System.Net;
@@ -73,21 +75,25 @@ public class AppTests
     public void RefreshingThroughRefreshViewReloadsProducts()
     {
         var (page, grid) = Appear();
-        var products = (List<HomePageViewModel>)grid.ItemsSource;
+        var products = (ObservableCollection<HomePageViewModel>)grid.ItemsSource;
         var loaded = products.ToList();
+        var changes = new List<NotifyCollectionChangedAction>();
+        products.CollectionChanged += (sender, e) => changes.Add(e.Action);
         var refreshView = Views(page).OfType<RefreshView>().Single();
         refreshView.IsRefreshing = true;
         Assert.True(SpinWait.SpinUntil(() => !refreshView.IsRefreshing, 10000));
         Assert.False(page.IsRefreshing);
         Assert.Equal(loaded.Select(product => product.IdProduct), products.Select(product => product.IdProduct));
         Assert.Empty(products.Intersect(loaded));
+        Assert.Equal(NotifyCollectionChangedAction.Reset, changes.First());
+        Assert.Equal(loaded.Count, changes.Count(action => action == NotifyCollectionChangedAction.Add));
     }
 
     [Fact]
     public void CardButtonsAndEntryChangeQuantityInBag()
     {
         var (_, grid) = Appear();
-        var products = (List<HomePageViewModel>)grid.ItemsSource;
+        var products = (ObservableCollection<HomePageViewModel>)grid.ItemsSource;
         var cards = products.Select(product => Card(grid, product)).ToList();
         var buttons = Views(cards[0]).OfType<Button>().ToList();
         buttons[0].SendClicked();

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Input;
 using GalsaNor.Services;
 using static GalsaNor.Services.BLL;
@@ -14,7 +16,7 @@ namespace App15
     [DesignTimeVisible(false)]
     public partial class MainPage : ContentPage
     {
-        List<HomePageViewModel> Model;
+        ObservableCollection<HomePageViewModel> Model;
 
         public MainPage()
         {
@@ -25,7 +27,7 @@ namespace App15
             InitializeComponent();
             // Model is both the page's BindingContext and the list refresh edits, so the grid's
             // ItemsSource="{Binding .}" always reads this same list until OnAppearing replaces it.
-            BindingContext = Model = new List<HomePageViewModel>();
+            BindingContext = Model = new ObservableCollection<HomePageViewModel>();
         }
 
         protected async override void OnAppearing()
@@ -34,7 +36,7 @@ namespace App15
             // Runs on every appearance, not only the first, so returning to the page reloads the
             // products and swaps in a new list.
             var list = await BLL.GetListProductHomePageSelect(1);
-            BindingContext = Model = list;
+            BindingContext = Model = new ObservableCollection<HomePageViewModel>(list);
         }
 
         public ICommand RefreshCommand { get; }
@@ -58,7 +60,8 @@ namespace App15
         {
             Model.Clear();
             var list =await BLL.GetListProductHomePageSelect(1);
-            Model.AddRange(list);
+            foreach (var product in list)
+                Model.Add(product);
             // Set false only after the reload, so the refresh indicator stays shown while the
             // products load.
             IsRefreshing = false;
@@ -66,12 +69,12 @@ namespace App15
 
         private void ExecuteAddCommand(decimal IdProduct)
         {
-            Model.Find(m => m.IdProduct == IdProduct).TedadBag++;
+            Model.FirstOrDefault(m => m.IdProduct == IdProduct).TedadBag++;
         }
 
         private void ExecuteRemoveCommand(decimal IdProduct)
         {
-            var product = Model.Find(m => m.IdProduct == IdProduct);
+            var product = Model.FirstOrDefault(m => m.IdProduct == IdProduct);
             if (product.TedadBag > 0)
                 product.TedadBag--;
         }
