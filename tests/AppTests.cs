@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using App15;
@@ -23,14 +24,20 @@ public class AppTests
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         Forms.Init();
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var port = FreePort();
         var url = "http://127.0.0.1:" + port;
-        listener.Stop();
         Environment.SetEnvironmentVariable("STORE_API_URL", url + "/Api/");
         new Thread(() => Assembly.Load("StoreApi").EntryPoint.Invoke(null, new object[] { new[] { "--urls", url } })) { IsBackground = true }.Start();
         SpinWait.SpinUntil(() => { try { new TcpClient("127.0.0.1", port).Dispose(); return true; } catch (SocketException) { return false; } }, 30000);
+    }
+
+    static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
     }
 
     static IEnumerable<Element> Views(Element element) => element.LogicalChildren.SelectMany(Views).Prepend(element);
@@ -107,19 +114,38 @@ public class AppTests
         Assert.Equal(5, products[1].TedadBag);
     }
 
-    [Fact]
-    public async Task StoreThatDoesNotAnswerGivesEmptyList()
+    // Fetches the products from another store than the stand-in, as BLL does from the store at storeUrl.
+    static async Task<List<HomePageViewModel>> FetchFrom(string storeUrl)
     {
         var url = typeof(BLL).GetField("Url", BindingFlags.NonPublic | BindingFlags.Static);
-        var storeUrl = url.GetValue(null);
-        url.SetValue(null, "http://127.0.0.1:1/Api/");
+        var standIn = url.GetValue(null);
+        url.SetValue(null, storeUrl);
         try
         {
-            Assert.Empty(await GetListProductHomePageSelect(1));
+            return await GetListProductHomePageSelect(1);
         }
         finally
         {
-            url.SetValue(null, storeUrl);
+            url.SetValue(null, standIn);
         }
+    }
+
+    [Fact]
+    public async Task StoreThatDoesNotAnswerGivesEmptyList()
+    {
+        Assert.Empty(await FetchFrom("http://127.0.0.1:1/Api/"));
+    }
+
+    [Fact]
+    public async Task StoreThatAnswersNullGivesEmptyList()
+    {
+        var listener = new HttpListener();
+        var port = FreePort();
+        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+        listener.Start();
+        var answer = listener.GetContextAsync().ContinueWith(context => context.Result.Response.Close(Encoding.UTF8.GetBytes("null"), false));
+        Assert.Empty(await FetchFrom($"http://127.0.0.1:{port}/Api/"));
+        await answer;
+        listener.Close();
     }
 }

@@ -38,9 +38,8 @@ namespace GalsaNor.Services
                 if (response.IsSuccessStatusCode)
                 {
                     string result = await response.Content.ReadAsStringAsync();
-                    // If the body is the JSON literal null, DeserializeObject returns null, so
-                    // this method can return null even though it otherwise returns a list.
-                    mdl = JsonConvert.DeserializeObject<List<HomePageViewModel>>(result);
+                    // A body of the JSON literal null deserializes to null; the empty list is kept then.
+                    mdl = JsonConvert.DeserializeObject<List<HomePageViewModel>>(result) ?? mdl;
                 }
             }
             catch (Exception ex)
