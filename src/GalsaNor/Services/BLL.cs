@@ -32,9 +32,9 @@ namespace GalsaNor.Services
                 var data = new StringContent(JsonConvert.SerializeObject(payload), Encoding.UTF8, "application/json");
                 // A new HttpClient is created on every call and waits up to 90 minutes before the
                 // request times out.
-                var client = new HttpClient() { Timeout = TimeSpan.FromMinutes(90) };
+                using var client = new HttpClient() { Timeout = TimeSpan.FromMinutes(90) };
 
-                var response = await client.PostAsync(Url + "GetListProductHomePageSelect", data);
+                using var response = await client.PostAsync(Url + "GetListProductHomePageSelect", data);
                 if (response.IsSuccessStatusCode)
                 {
                     string result = await response.Content.ReadAsStringAsync();
