@@ -18,7 +18,7 @@ namespace GalsaNor.Services
         {
             // IdCustomer is always the all-zero Guid here, so every request is sent without a real
             // customer.
-            var IdCustomer = Guid.Parse("00000000-0000-0000-0000-000000000000");
+            var IdCustomer = Guid.Empty;
             var mdl = new List<HomePageViewModel>();
 
             // When the device has no internet access, an empty list is returned without a request;
